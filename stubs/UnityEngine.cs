@@ -48,9 +48,8 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            parent?.children.Remove(this);
             parent = newParent;
-            newParent?.children.Add(this);
+            newParent.children.Add(this);
         }
     }
 
@@ -97,7 +96,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T { gameObject = this, name = name };
+            T component = new T { gameObject = this };
             components.Add(component);
             return component;
         }
