@@ -229,6 +229,12 @@ public class ApplicationController : MonoBehaviour
                     canvas.transform.GetChild(3).gameObject.SetActive(false);
 
                     canvas.transform.GetChild(4).gameObject.SetActive(true);
+                    // All four seats are hidden first so that seats left over from a larger earlier
+                    // game are not shown.
+                    for (int i = 0; i < 4; i++)
+                    {
+                        canvas.transform.GetChild(4).GetChild(i).gameObject.SetActive(false);
+                    }
                     // Each active player starts with the saved HP setting. This overwrites the 100
                     // set during creation, and it also clears any freeze left from an earlier
                     // game.
@@ -653,6 +659,11 @@ public class ApplicationController : MonoBehaviour
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text = tempSelect[i].GetComponent<Player>().currentHP.ToString() + "/" + tempSelect[i].GetComponent<Player>().HP.ToString();
                     }
                 }
+                else
+                {
+                    // With no living target the freeze is skipped and the turn passes.
+                    ButtonContinuePlaying();
+                }
             }
             else
             {
@@ -905,9 +916,9 @@ public class ApplicationController : MonoBehaviour
     {
         if (players[turn].GetComponent<Player>().classe == Player.Class.Guerreiro)
         {
-            // The Guerreiro takes damage minus its reduction. With the defaults, 10 - 10 = 0. HP
-            // never goes below 0.
-            players[turn].GetComponent<Player>().currentHP -= (damage - guerreiro);
+            // The Guerreiro takes damage minus its reduction, never less than 0, so a reduction
+            // above the damage heals nothing. With the defaults, 10 - 10 = 0. HP never goes below 0.
+            players[turn].GetComponent<Player>().currentHP -= System.Math.Max(damage - guerreiro, 0);
             if (players[turn].GetComponent<Player>().currentHP < 0)
                 players[turn].GetComponent<Player>().currentHP = 0;
 
