@@ -477,7 +477,7 @@ public class ApplicationController : MonoBehaviour
         canvas.transform.GetChild(4).GetChild(5).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(players[turn].GetComponent<Player>().classe.ToString());
         canvas.transform.GetChild(4).GetChild(5).GetChild(0).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().text = players[turn].GetComponent<Player>().playerName;
         // The bar fill is current over max HP, for example 25/50 = 0.5.
-        canvas.transform.GetChild(4).GetChild(5).GetChild(0).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = float.Parse(players[turn].GetComponent<Player>().currentHP.ToString()) / float.Parse(players[turn].GetComponent<Player>().HP.ToString());
+        canvas.transform.GetChild(4).GetChild(5).GetChild(0).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)players[turn].GetComponent<Player>().currentHP / players[turn].GetComponent<Player>().HP;
         canvas.transform.GetChild(4).GetChild(5).GetChild(0).GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text = players[turn].GetComponent<Player>().currentHP.ToString() + "/" + players[turn].GetComponent<Player>().HP.ToString();
         // The die shows 1 to 4, because the upper bound of Random.Range is excluded for ints.
         canvas.transform.GetChild(4).GetChild(5).GetChild(1).GetChild(0).GetComponent<Text>().text = Random.Range(1, 5).ToString();
@@ -519,11 +519,10 @@ public class ApplicationController : MonoBehaviour
                 tempSelect.Clear();
                 for (int i = 0; i < quantity; i++)
                 {
-                    int n = i;
                     if (i != turn)
                     {
-                        if (players[n].GetComponent<Player>().currentHP > 0)
-                            tempSelect.Add(players[n]);
+                        if (players[i].GetComponent<Player>().currentHP > 0)
+                            tempSelect.Add(players[i]);
                     }
                 }
 
@@ -554,7 +553,7 @@ public class ApplicationController : MonoBehaviour
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(tempSelect[i].GetComponent<Player>().classe.ToString());
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().text = tempSelect[i].GetComponent<Player>().playerName;
                         // The bar fill is current over max HP. 40 of 100 gives 0.4.
-                        canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = float.Parse(tempSelect[i].GetComponent<Player>().currentHP.ToString()) / float.Parse(tempSelect[i].GetComponent<Player>().HP.ToString());
+                        canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)tempSelect[i].GetComponent<Player>().currentHP / tempSelect[i].GetComponent<Player>().HP;
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text = tempSelect[i].GetComponent<Player>().currentHP.ToString() + "/" + tempSelect[i].GetComponent<Player>().HP.ToString();
                     }
                 }
@@ -627,11 +626,10 @@ public class ApplicationController : MonoBehaviour
                 tempSelect.Clear();
                 for (int i = 0; i < quantity; i++)
                 {
-                    int n = i;
                     if (i != turn)
                     {
-                        if (players[n].GetComponent<Player>().currentHP > 0)
-                            tempSelect.Add(players[n]);
+                        if (players[i].GetComponent<Player>().currentHP > 0)
+                            tempSelect.Add(players[i]);
                     }
                 }
 
@@ -655,7 +653,7 @@ public class ApplicationController : MonoBehaviour
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetComponent<Image>().color = new Color32(0, 0, 0, 255);
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>(tempSelect[i].GetComponent<Player>().classe.ToString());
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(1).GetChild(0).GetComponent<Text>().text = tempSelect[i].GetComponent<Player>().playerName;
-                        canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = float.Parse(tempSelect[i].GetComponent<Player>().currentHP.ToString()) / float.Parse(tempSelect[i].GetComponent<Player>().HP.ToString());
+                        canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)tempSelect[i].GetComponent<Player>().currentHP / tempSelect[i].GetComponent<Player>().HP;
                         canvas.transform.GetChild(4).GetChild(5).GetChild(3).GetChild(i).GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text = tempSelect[i].GetComponent<Player>().currentHP.ToString() + "/" + tempSelect[i].GetComponent<Player>().HP.ToString();
                     }
                 }
@@ -932,14 +930,14 @@ public class ApplicationController : MonoBehaviour
             }
             else
             {
-                players[turn].GetComponent<Player>().currentHP -= (damage);
+                players[turn].GetComponent<Player>().currentHP -= damage;
                 if (players[turn].GetComponent<Player>().currentHP < 0)
                     players[turn].GetComponent<Player>().currentHP = 0;
             }
         }
         else
         {
-            players[turn].GetComponent<Player>().currentHP -= (damage);
+            players[turn].GetComponent<Player>().currentHP -= damage;
             if (players[turn].GetComponent<Player>().currentHP < 0)
                 players[turn].GetComponent<Player>().currentHP = 0;
         }
@@ -1013,7 +1011,7 @@ public class ApplicationController : MonoBehaviour
     {
         for (int i = 0; i < quantity; i++)
         {
-            canvas.transform.GetChild(4).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = float.Parse(players[i].GetComponent<Player>().currentHP.ToString()) / float.Parse(players[i].GetComponent<Player>().HP.ToString());
+            canvas.transform.GetChild(4).GetChild(i).GetChild(0).GetChild(2).GetChild(0).GetComponent<Image>().fillAmount = (float)players[i].GetComponent<Player>().currentHP / players[i].GetComponent<Player>().HP;
             canvas.transform.GetChild(4).GetChild(i).GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text = players[i].GetComponent<Player>().currentHP.ToString() + "/" + players[i].GetComponent<Player>().HP.ToString();
         }
 
