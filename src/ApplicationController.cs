@@ -300,26 +300,26 @@ public class ApplicationController : MonoBehaviour
 
         // Maps the level slider (1 to 4) to the chance shown, 25% per level, matching the 1 to 4
         // roll in ButtonSucess. Any value outside 1 to 4 shows 0.
-        int necro_ = 0;
+        int necroChance = 0;
 
         if (necro == 1)
         {
-            necro_ = 25;
+            necroChance = 25;
         }
         else if (necro == 2)
         {
-            necro_ = 50;
+            necroChance = 50;
         }
         else if (necro == 3)
         {
-            necro_ = 75;
+            necroChance = 75;
         }
         else if (necro == 4)
         {
-            necro_ = 100;
+            necroChance = 100;
         }
 
-        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso acerte a pergunte você terá " + necro_ + "% de chance para roubar vida de outro jogador.";
+        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso acerte a pergunte você terá " + necroChance + "% de chance para roubar vida de outro jogador.";
     }
     public void ButtonSelectLadino()
     {
@@ -329,26 +329,26 @@ public class ApplicationController : MonoBehaviour
         canvas.transform.GetChild(3).GetChild(4).GetComponent<Outline>().enabled = false;
         canvas.transform.GetChild(3).GetChild(5).GetComponent<Outline>().enabled = false;
 
-        int ladino_ = 0;
+        int ladinoChance = 0;
 
         if (ladino == 1)
         {
-            ladino_ = 25;
+            ladinoChance = 25;
         }
         else if (ladino == 2)
         {
-            ladino_ = 50;
+            ladinoChance = 50;
         }
         else if (ladino == 3)
         {
-            ladino_ = 75;
+            ladinoChance = 75;
         }
         else if (ladino == 4)
         {
-            ladino_ = 100;
+            ladinoChance = 100;
         }
 
-        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso erre a pergunte você terá " + ladino_ + "% de chance de não perder vida.";
+        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso erre a pergunte você terá " + ladinoChance + "% de chance de não perder vida.";
     }
     public void ButtonSelectMago()
     {
@@ -358,26 +358,26 @@ public class ApplicationController : MonoBehaviour
         canvas.transform.GetChild(3).GetChild(4).GetComponent<Outline>().enabled = true;
         canvas.transform.GetChild(3).GetChild(5).GetComponent<Outline>().enabled = false;
 
-        int mago_ = 0;
+        int magoChance = 0;
 
         if (mago == 1)
         {
-            mago_ = 25;
+            magoChance = 25;
         }
         else if (mago == 2)
         {
-            mago_ = 50;
+            magoChance = 50;
         }
         else if (mago == 3)
         {
-            mago_ = 75;
+            magoChance = 75;
         }
         else if (mago == 4)
         {
-            mago_ = 100;
+            magoChance = 100;
         }
 
-        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso acerte a pergunte você terá " + mago_ + "% de chance para congelar outro jogador por 1 turno.";
+        canvas.transform.GetChild(3).GetChild(7).GetChild(1).GetComponent<Text>().text = "Caso acerte a pergunte você terá " + magoChance + "% de chance para congelar outro jogador por 1 turno.";
     }
     public void ButtonSelectGuerreiro()
     {
