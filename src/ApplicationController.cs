@@ -252,7 +252,7 @@ public class ApplicationController : MonoBehaviour
 
                     canvas.transform.GetChild(4).GetChild(4).gameObject.SetActive(true);
 
-                    // Desliga as informações do turn
+                    // Desliga as informações do turno
                     canvas.transform.GetChild(4).GetChild(5).GetChild(0).gameObject.SetActive(false);
                     canvas.transform.GetChild(4).GetChild(5).GetChild(1).gameObject.SetActive(false);
                     canvas.transform.GetChild(4).GetChild(5).GetChild(2).gameObject.SetActive(false);
